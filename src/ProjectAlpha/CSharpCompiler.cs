@@ -103,12 +103,12 @@ namespace CSharpCompliler
                 if (Output == OutputType.DLL)
                 {
                     parameters.GenerateExecutable = false;
-                    parameters.OutputAssembly = filepath + "\\" + NameOfAssembly + ".dll";
+                    parameters.OutputAssembly = filepath + System.IO.Path.DirectorySeparatorChar + NameOfAssembly + ".dll";
                 }
                 else if (Output == OutputType.EXE)
                 {
                     parameters.GenerateExecutable = true;
-                    parameters.OutputAssembly = filepath + "\\" + NameOfAssembly + ".exe";
+                    parameters.OutputAssembly = filepath + System.IO.Path.DirectorySeparatorChar + NameOfAssembly + ".exe";
                 }
                 CompilerResults results = comp.CompileAssemblyFromSourceBatch(parameters, SourceCodes);
                 CompilerErrorCollection col = results.Errors;
@@ -142,12 +142,12 @@ namespace CSharpCompliler
                 if(Output == OutputType.DLL)
                 {
                     parameters.GenerateExecutable = false;
-                    parameters.OutputAssembly = filepath + "\\" + NameOfAssembly + ".dll";
+                    parameters.OutputAssembly = filepath + System.IO.Path.DirectorySeparatorChar + NameOfAssembly + ".dll";
                 }
                 else if(Output == OutputType.EXE)
                 {
                     parameters.GenerateExecutable = true;
-                    parameters.OutputAssembly = filepath + "\\" + NameOfAssembly + ".exe";
+                    parameters.OutputAssembly = filepath + System.IO.Path.DirectorySeparatorChar + NameOfAssembly + ".exe";
                 }
                 CompilerResults results = comp.CompileAssemblyFromSource(parameters, SourceCode);
                 CompilerErrorCollection col = results.Errors;

@@ -25,6 +25,7 @@ namespace ProjectAlpha.Tests
             compiler.CompileCode();
             Assert.True(compiler.SuccessfullCompilation);
             Assert.Empty(compiler.CompilerErrors);
+            Assert.True(File.Exists(Path.Combine(compiler.Path, "test.exe")));
         }
 
         [Fact]
@@ -34,6 +35,7 @@ namespace ProjectAlpha.Tests
             compiler.SourceCodes = new string[] { "public class A { public static int One() { return 1; } }", "public class B { public int Two() { return A.One() + 1; } }" };
             compiler.CompileMultipleCodeFiles();
             Assert.True(compiler.SuccessfullCompilation);
+            Assert.True(File.Exists(Path.Combine(compiler.Path, "test.dll")));
         }
 
         [Fact]
