@@ -51,7 +51,7 @@ namespace CSharpCompliler
         {
             get
             {
-                return null;
+                return warnings.ToArray();
             }
         }
 
@@ -126,7 +126,7 @@ namespace CSharpCompliler
                 }
 
                 // if the amount of errors is 0 that means the program most likely compiled fine
-                if (col.Count == 0)
+                if (!col.HasErrors)
                 {
                     successfull = true;
                 }
@@ -165,7 +165,7 @@ namespace CSharpCompliler
                 }
 
                 // if the amount of errors is 0 that means the program most likely compiled fine
-                if (col.Count == 0)
+                if (!col.HasErrors)
                 {
                     successfull = true;
                 }

@@ -29,6 +29,19 @@ namespace ProjectAlpha.Tests
         }
 
         [Fact]
+        public void CompileCodeSucceedsAndReportsAWarning()
+        {
+            CSharpCompiler compiler = NewCompiler(CSharpCompiler.OutputType.EXE);
+            compiler.SourceCode = "class P { static void Main() { int unused; } }";
+            compiler.CompileCode();
+            Assert.True(compiler.SuccessfullCompilation);
+            Assert.Empty(compiler.CompilerErrors);
+            string warning = Assert.Single(compiler.CompilerWarnings);
+            Assert.StartsWith("Line: ", warning);
+            Assert.Contains("CS0168", warning);
+        }
+
+        [Fact]
         public void CompileMultipleCodeFilesBuildsOneDll()
         {
             CSharpCompiler compiler = NewCompiler(CSharpCompiler.OutputType.DLL);
