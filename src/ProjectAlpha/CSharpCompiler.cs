@@ -96,6 +96,9 @@ namespace CSharpCompliler
 
         public void CompileMultipleCodeFiles()
         {
+            successfull = false;
+            errors.Clear();
+            warnings.Clear();
             using (Microsoft.CSharp.CSharpCodeProvider cs = new Microsoft.CSharp.CSharpCodeProvider())
             {
                 ICodeCompiler comp = cs.CreateCompiler();
@@ -135,6 +138,9 @@ namespace CSharpCompliler
 
         public void CompileCode()
         {
+            successfull = false;
+            errors.Clear();
+            warnings.Clear();
             using (Microsoft.CSharp.CSharpCodeProvider cs = new Microsoft.CSharp.CSharpCodeProvider())
             {
                 ICodeCompiler comp = cs.CreateCompiler();

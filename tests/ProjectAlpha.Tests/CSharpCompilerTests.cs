@@ -34,6 +34,7 @@ namespace ProjectAlpha.Tests
             CSharpCompiler compiler = NewCompiler(CSharpCompiler.OutputType.EXE);
             compiler.SourceCode = "class P { static void Main() { int unused; } }";
             compiler.CompileCode();
+            compiler.CompileCode();
             Assert.True(compiler.SuccessfullCompilation);
             Assert.Empty(compiler.CompilerErrors);
             string warning = Assert.Single(compiler.CompilerWarnings);
@@ -55,6 +56,8 @@ namespace ProjectAlpha.Tests
         public void CompileMultipleCodeFilesReportsATypeError()
         {
             CSharpCompiler compiler = NewCompiler(CSharpCompiler.OutputType.DLL);
+            compiler.SourceCodes = new string[] { "public class A { }" };
+            compiler.CompileMultipleCodeFiles();
             compiler.SourceCodes = new string[] { "public class A { }", "public class B { void M() { int x = \"s\"; } }" };
             compiler.CompileMultipleCodeFiles();
             Assert.False(compiler.SuccessfullCompilation);
